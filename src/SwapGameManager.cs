@@ -272,6 +272,13 @@ public class SwapGameManager : MonoBehaviour
     /// </summary>
     void Update()
     {
+        // Escape leaves even after game over, as in the other games.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            BackToMenu();
+            return;
+        }
+
         if (isGameOver == true)
             return;
 
