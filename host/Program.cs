@@ -142,6 +142,6 @@ public static class Program
 
     private static string Number(float value)
     {
-        return value.ToString("0.##", CultureInfo.InvariantCulture);
+        return (Math.Round(value, 2) + 0).ToString("0.##", CultureInfo.InvariantCulture);
     }
 }
