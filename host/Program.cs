@@ -39,11 +39,11 @@ public static class Program
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string command = words.Length > 0 ? words[0] : string.Empty;
-        float x = 0, y = 0;
+        float seconds, x = 0, y = 0;
 
-        if (command == "wait" && words.Length == 2 && TryNumber(words[1], out x))
+        if (command == "wait" && words.Length == 2 && TryNumber(words[1], out seconds))
         {
-            for (int i = 0; i < Math.Round(x / FrameTime); i++)
+            for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
             {
                 EngineLoop.Frame(FrameTime);
             }

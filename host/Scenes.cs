@@ -49,6 +49,7 @@ public static class Scenes
 
     private static void Snake()
     {
+        // The head is a Player too, so a tail node that it touches logs the self hit.
         GameObject head = Object("head", 0, 0, "Player");
         head.AddComponent<Collider2D>();
         Transform[] nodes = Enumerable.Range(0, 5).Select(i =>
