@@ -89,6 +89,9 @@ namespace DG.Tweening
             return this;
         }
 
+        /// <summary>
+        /// A tween plays from the moment it is made, so this only ends the callers' chains.
+        /// </summary>
         public Tween Play()
         {
             return this;
