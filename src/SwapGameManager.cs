@@ -174,10 +174,10 @@ public class SwapGameManager : MonoBehaviour
         if (isGameOver == true)
             return false;
 
-        bool clickSuccessons = false;
+        bool isClickTaken = false;
         if (isBoxSwapping == false)
         {
-            clickSuccessons = true;
+            isClickTaken = true;
 
             numClicks++;
             if (numClicks == 1)
@@ -190,10 +190,10 @@ public class SwapGameManager : MonoBehaviour
                 checkForSwap();
             }
             else
-                clickSuccessons = false;
+                isClickTaken = false;
         }
 
-        return clickSuccessons;
+        return isClickTaken;
     }
 
     void checkForSwap()
