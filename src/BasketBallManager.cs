@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class BasketBallManager : MonoBehaviour
 {
-    [RangeAttribute(0, 6.35f)] [SerializeField] private float angleInRad = 0.25f;
+    [Range(0, 6.35f)] [SerializeField] private float angleInRad = 0.25f;
     [SerializeField] private Rigidbody2D basketBallRB;
     private Vector3 ballInitPos;
 
