@@ -62,7 +62,7 @@ public class BasketballTests
         Play.Run("wait 0.0167");
 
         float ballX = Play.Position("ball").x;
-        Assert.Equal(camera.x + (ballX - camera.x) * 0.98f / 60, Play.Position("Main Camera").x, 4);
+        Assert.Equal(camera.x + (ballX - camera.x) * 0.98f * Program.FrameTime, Play.Position("Main Camera").x, 4);
         Assert.Equal(camera.y, Play.Position("Main Camera").y);
     }
 
