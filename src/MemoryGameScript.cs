@@ -78,9 +78,8 @@ public class MemoryGameScript : MonoBehaviour
     {
         for(int i=0; i < array.Length-1; i++)
         {
-            // The exclusive upper bound means the last element is never picked, and i is never
-            // swapped with itself.
-            int rndIndex = Random.Range(i+1, array.Length-1);
+            // Any of the elements from i on, i itself included; the upper bound is exclusive.
+            int rndIndex = Random.Range(i, array.Length);
             int temp = array[i];
             array[i] = array[rndIndex];
             array[rndIndex] = temp;
@@ -115,7 +114,6 @@ public class MemoryGameScript : MonoBehaviour
         else
         {
             Debug.Log("Game Over");
-            SoundManager.PlaySFX(gameOverSFX);
             GameOver();
             
         }

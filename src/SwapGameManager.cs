@@ -157,7 +157,7 @@ public class SwapGameManager : MonoBehaviour
         for (int i = 0; i < array.Length - 1; i++)
         {
             // Get a random member of the array remaining in the set:
-            int j = Random.Range(i + 1, array.Length - 1);
+            int j = Random.Range(i, array.Length);
             //Swap it with the current member
             int tmp = array[i];
             array[i] = array[j];

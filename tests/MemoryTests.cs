@@ -87,12 +87,22 @@ public class MemoryTests
     }
 
     [Fact]
+    public void TheLastItemIsNotAlwaysShownSecondToLast()
+    {
+        Assert.Contains(Enumerable.Range(0, 20).Select(_ =>
+        {
+            Play.Load("memory");
+            return Play.Field<int[]>(game, "orderArray")[4];
+        }), item => item != 5);
+    }
+
+    [Fact]
     public void AWrongTapEndsTheGameAndTheDueItemPulses()
     {
         Play.Load("memory");
         Play.Run("wait 4.4");
 
-        Assert.Contains("sfx gameOverSFX 1", Play.Tap(ItemPosition(2)));
+        Assert.Single(Play.Tap(ItemPosition(2)).Split('\n'), line => line == "sfx gameOverSFX 1");
 
         Assert.Equal("Game Over", Play.Text("stars"));
         Assert.Equal(0, GameData.NumStarsGot(1));

@@ -35,7 +35,11 @@ public class SwapTests
     {
         Play.Load("swap");
         Assert.Equal(9, active.Length);
-        Assert.All(active, b => Assert.NotEqual(b.originalPos, b.currentPos));
+        Assert.Contains(Enumerable.Range(0, 20).Select(_ =>
+        {
+            Play.Load("swap");
+            return boxes[7].currentPos;
+        }), slot => slot != 8);
         Assert.Equal(Enumerable.Range(1, 9).Select(n => n.ToString()), Numbers());
         Play.Run("wait 2.9");
         Assert.Equal("1", Play.Text("box0"));
@@ -44,16 +48,17 @@ public class SwapTests
         Play.Run("wait 12.5");
         Assert.Equal(2, Play.Find("timeBar").transform.localScale.x, 1);
 
-        Vector3 first = Play.Position("box0");
-        NumBoxScript other = active.First(b => b.currentPos == 0);
+        NumBoxScript box = active.First(b => b.currentPos != b.originalPos);
+        Vector3 first = box.transform.position;
+        NumBoxScript other = active.First(b => b.currentPos == box.originalPos);
         Vector3 second = other.transform.position;
         Play.Tap(first);
-        Assert.Equal("1", Play.Text("box0"));
+        Assert.Equal((box.originalPos + 1).ToString(), Play.Text(box.gameObject.name));
         Play.Tap(second);
         Play.Run("wait 0.5");
-        Assert.Equal(second, Play.Position("box0"));
+        Assert.Equal(second, box.transform.position);
         Assert.Equal(first, other.transform.position);
-        Assert.Equal(0, boxes[0].currentPos);
+        Assert.Equal(box.originalPos, box.currentPos);
         Assert.All(Numbers(), n => Assert.Equal("", n));
 
         Solve();
